@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IDamageable
+{
+    void TakeDamage(float amount, Vector3 hitPoint);
+}

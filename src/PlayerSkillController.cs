@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PlayerSkillController : MonoBehaviour
+{
+    public enum MaskType
+    {
+        HowlMask,
+        GroundSlamMask,
+        PoisonMask
+    }
+}
