@@ -68,11 +68,11 @@ namespace UnityEngine
             GameObject source = original as GameObject ?? (original as Component).gameObject;
             root = Copy(source, null, map);
             root.name = source.name + "(Clone)";
-            foreach (KeyValuePair<Object, Object> pair in map)
-                for (Type t = pair.Key.GetType(); pair.Key is Component && t != typeof(Component); t = t.BaseType)
+            foreach (Component part in map.Keys.OfType<Component>())
+                for (Type t = part.GetType(); t != typeof(Component); t = t.BaseType)
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         if (f.IsPublic || f.IsDefined(typeof(SerializeField)))
-                            f.SetValue(pair.Value, Remap(f.GetValue(pair.Key), map));
+                            f.SetValue(map[part], Remap(f.GetValue(part), map));
             return (T)map[original];
         }
 
