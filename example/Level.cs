@@ -85,13 +85,12 @@ public static class Level
         return player;
     }
 
-    // EnemyAI goes before CharacterStats, so its type sets maxHealth before CharacterStats.Start fills it.
     public static CharacterStats Enemy(EnemyType type, Vector3 position)
     {
         GameObject enemy = new GameObject(type + " Enemy") { layer = EnemyLayer };
         enemy.transform.position = position;
-        enemy.AddComponent<EnemyAI>().enemyType = type;
         CharacterStats stats = enemy.AddComponent<CharacterStats>();
+        enemy.AddComponent<EnemyAI>().enemyType = type;
         enemy.AddComponent<NavMeshAgent>();
         enemy.AddComponent<Renderer>();
         enemy.AddComponent<BoxCollider>().size = new Vector3(1f, 1.8f, 1f);

@@ -206,8 +206,8 @@ public class DungeonGenerator : MonoBehaviour
         // If they point in opposite directions, the room is upside down relative to the connector.
         if (Vector3.Dot(Vector3.ProjectOnPlane(room.transform.up, target.forward), target.up) < 0f)
         {
-            // Rotate 180 degrees around the shared Forward axis
-            room.transform.Rotate(Vector3.forward, 180f, Space.Self);
+            // Rotate 180 degrees around the connectors' shared forward axis
+            room.transform.Rotate(source.forward, 180f, Space.World);
         }
 
         // Align Position (Overlap)

@@ -61,6 +61,8 @@ public class EnemyAI : MonoBehaviour
         }
 
         agent.speed = myStats.baseMoveSpeed;
+        // CharacterStats.Start may already have filled health from the old maxHealth
+        myStats.currentHealth = myStats.maxHealth;
     }
 
     void Update()

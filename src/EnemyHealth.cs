@@ -19,6 +19,9 @@ public class EnemyHealth : MonoBehaviour, IDamageable
 
     public void TakeDamage(float amount, Vector3 hitPoint)
     {
+        // Already dying: Destroy waits for the frame's end
+        if (currentHealth <= 0f) return;
+
         currentHealth -= amount;
 
         if (damagePopupPrefab != null)

@@ -23,6 +23,9 @@ public class PauseMenu : MonoBehaviour
         pauseMenuUI.SetActive(false);
         Time.timeScale = 1f; // Resume game
         isPaused = false;
+        // Mouse-look takes the cursor back
+        Cursor.lockState = CursorLockMode.Locked;
+        Cursor.visible = false;
     }
 
     void Pause()
@@ -32,5 +35,8 @@ public class PauseMenu : MonoBehaviour
         // can resume.
         Time.timeScale = 0f; // Stop game
         isPaused = true;
+        // Free the cursor so the menu's buttons can be clicked
+        Cursor.lockState = CursorLockMode.None;
+        Cursor.visible = true;
     }
 }

@@ -16,12 +16,12 @@ public class PlayerCombat : MonoBehaviour
     void Update()
     {
         // Left-to-Right Slash
-        if (Input.GetKey(KeyCode.E))
+        if (Input.GetKeyDown(KeyCode.E))
         {
             PerformSlash(true);
         }
         // Right-to-Left Slash
-        if (Input.GetKey(KeyCode.R))
+        if (Input.GetKeyDown(KeyCode.R))
         {
             PerformSlash(false);
         }

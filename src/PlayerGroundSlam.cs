@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class PlayerGroundSlam : MonoBehaviour
 {
@@ -70,14 +71,17 @@ public class PlayerGroundSlam : MonoBehaviour
         // 1. Find all colliders in radius on the "Enemy" layer
         // Note: Make sure your DummyEnemy has a Collider (Box or Capsule)
         Collider[] hitColliders = Physics.OverlapSphere(transform.position, damageRadius, enemyLayer);
+        // An enemy with several colliders is damaged once
+        List<IDamageable> hitEnemies = new List<IDamageable>();
 
         foreach (Collider col in hitColliders)
         {
             // 2. Try to get the IDamageable interface (Best practice for Enemy)
             IDamageable damageable = col.GetComponent<IDamageable>();
 
-            if (damageable != null)
+            if (damageable != null && !hitEnemies.Contains(damageable))
             {
+                hitEnemies.Add(damageable);
                 // We pass transform.position as the 'hitPoint' for the explosion
                 damageable.TakeDamage(damage, transform.position);
             }

@@ -52,4 +52,17 @@ public class DungeonTests : SceneTest
         Assert.True(Vector3.Distance(position, end.transform.position) < 1e-3f);
         Assert.True(Vector3.Distance(forward, end.transform.forward) < 1e-3f);
     }
+
+    [Fact]
+    public void RoomsJoinAnUpsideDownConnectorFacingIt()
+    {
+        UnityEngine.Random.InitState(3);
+        DungeonGenerator generator = Level.Dungeon(3, null);
+        foreach (Transform c in generator.startRoomPrefab.connectors) c.Rotate(Vector3.forward, 180f, Space.Self);
+        foreach (Room prefab in generator.roomPrefabs) prefab.connectors = new[] { prefab.connectors[1] }; // one, on a side wall
+        Frames(20);
+        Transform joined = generator.spawnedRooms[1].connectors[0];
+        Assert.Contains(generator.spawnedRooms[0].connectors, c =>
+            Vector3.Distance(c.position, joined.position) < 0.01f && Vector3.Dot(c.forward, joined.forward) < -0.999f);
+    }
 }

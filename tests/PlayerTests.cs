@@ -48,7 +48,9 @@ public class PlayerTests : SceneTest
         CharacterStats inArc = Target(new Vector3(0f, 0.9f, 2f), -0.5f, 0.5f);
         CharacterStats beyond = Target(new Vector3(0f, 0.9f, 4f), 0f);
         CharacterStats aside = Target(new Vector3(-2f, 0.9f, -1f), 0f);
-        Press(KeyCode.E);
+        Input.SetKeys(KeyCode.E); // held for three frames, one slash
+        Frames(3);
+        Press();
         Assert.Equal(90f, inArc.currentHealth);
         Press(KeyCode.R);
         Assert.Equal(80f, inArc.currentHealth);
@@ -60,6 +62,7 @@ public class PlayerTests : SceneTest
     public void SlamDivesFromTheAirAndHurtsWhatIsNear()
     {
         EnemyHealth near = Level.Dummy(new Vector3(3f, 0.9f, 0f));
+        near.gameObject.AddComponent<BoxCollider>(); // a second collider, still one hit
         EnemyHealth far = Level.Dummy(new Vector3(8f, 0.9f, 0f));
         Press(KeyCode.F);
         Frames(5);

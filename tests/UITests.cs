@@ -75,13 +75,17 @@ public class UITests : SceneTest
     public void EscapePausesAndResumes()
     {
         PauseMenu menu = Level.Pause();
+        Cursor.lockState = CursorLockMode.Locked;
         Press(KeyCode.Escape);
         Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(CursorLockMode.None, Cursor.lockState);
+        Assert.True(Cursor.visible);
         Assert.True(menu.pauseMenuUI.activeSelf);
         Engine.Frame();
         Press(KeyCode.Escape);
         Assert.Equal(1f, Time.timeScale);
         Assert.False(menu.pauseMenuUI.activeSelf);
+        Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
     }
 
     [Fact]
